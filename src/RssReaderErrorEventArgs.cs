@@ -1,0 +1,14 @@
+using System;
+
+namespace BrideFen
+{
+	public class RssReaderErrorEventArgs : EventArgs
+	{
+		private string message;
+		public string Message
+		{
+			get { return message; }
+			set { message = value; }
+		}
+	}
+}
