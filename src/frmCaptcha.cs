@@ -324,7 +324,7 @@ namespace BrideFen
             mfDrawButton(pan, BrideFen.Properties.Resources.red_btn_n);
         }
 
-        private void mfDrawButton( Panel destPanel, System.Drawing.Image imgSrc )
+        internal static void mfDrawButton( Panel destPanel, System.Drawing.Image imgSrc )
         {
             // create attributes
             System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
@@ -380,7 +380,7 @@ namespace BrideFen
             gfx.Dispose();
         }
 
-        private void mfDrawWindow( Form destWnd, System.Drawing.Image imgSrc)
+        internal static void mfDrawWindow( Form destWnd, System.Drawing.Image imgSrc)
         {
             // create attributes
             System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();

@@ -5,7 +5,6 @@ namespace BrideFen
     using System.Windows.Forms;
     using XPTable.Events;
     using XPTable.Models;
-    using XPTable.Themes;
 
     public partial class frmMain : System.Windows.Forms.Form
     {
@@ -609,6 +608,340 @@ namespace BrideFen
                     btnTb1_Refresh_LinkClicked(null, null);
                     break;
             }
+        }
+
+        private System.Drawing.Point clickPoint = System.Drawing.Point.Empty;
+
+        private void frmMain_MouseDown(object sender, MouseEventArgs e)
+        {
+            clickPoint = new Point(e.X, e.Y);
+        }
+
+        private void frmMain_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+                SetBounds(Left + e.X - clickPoint.X, Top + e.Y - clickPoint.Y, 0, 0, BoundsSpecified.Location);
+        }
+
+        private void btnClose_MouseMove(object sender, MouseEventArgs e)
+        {
+            btnClose.BackgroundImage = Properties.Resources.close_move;
+        }
+
+        private void btnClose_MouseLeave(object sender, EventArgs e)
+        {
+            btnClose.BackgroundImage = Properties.Resources.close_normal;
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void btnMin_MouseMove(object sender, MouseEventArgs e)
+        {
+            btnMin.BackgroundImage = Properties.Resources.min_move;
+        }
+
+        private void btnMin_MouseLeave(object sender, EventArgs e)
+        {
+            btnMin.BackgroundImage = Properties.Resources.min_normal;
+        }
+
+        private void btnMin_Click(object sender, EventArgs e)
+        {
+            WindowState = FormWindowState.Minimized;
+        }
+
+        /// <summary>
+        /// Asks for the login first: every server call after start-up sends usr_LOGIN/usr_PASS.
+        /// </summary>
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            frmCaptcha.mfDrawWindow(this, Properties.Resources.wnd);
+
+            frmLogin frm = new frmLogin();
+            frm.intMode = 0;
+            if (frm.ShowDialog() != DialogResult.Yes)
+            {
+                frm.Dispose();
+                Close();
+                return;
+            }
+            frm.Dispose();
+
+            btnMenu_Home_Click(null, null);
+            updateInfoBlocks();
+            tmrStat.Start();
+        }
+
+        /// <summary>
+        /// Fills the home panel from the stat data: stock, bought, sold and current client orders,
+        /// each for levels I-IV. tmrStat_Tick runs it on a worker thread, so the labels are set on
+        /// the UI thread.
+        /// </summary>
+        private void updateInfoBlocks()
+        {
+            int ret = 0;
+            string[] sStat = General.mfSVR_GetStatData(General.usr_LOGIN, General.usr_PASS, ref ret);
+            if (sStat == null)
+                return;
+
+            MethodInvoker show = delegate
+            {
+                Label[] lbStat = { lbStat_Stock, lbStat_Bought, lbStat_Sold, lbStat_Orders };
+                for (int i = 0; i < lbStat.Length; i++)
+                {
+                    string[] sVet = sStat[i].Split('|');
+                    lbStat[i].Text = "I - " + sVet[0] + "; II - " + sVet[1] + "; III - " + sVet[2] + "; IV - " + sVet[3];
+                }
+            };
+            if (InvokeRequired)
+                Invoke(show);
+            else
+                show();
+        }
+
+        /// <summary>
+        /// Builds table2's columns, loads it through the current filter, refreshes the licence
+        /// pictures and shows the buy panel.
+        /// </summary>
+        private void btnMenu_Buy_Click(object sender, EventArgs e)
+        {
+            this.picBuy_Opt1.Visible = false;
+            this.btnBuy_Opt1.Visible = false;
+            this.picBuy_Opt2.Visible = false;
+            this.btnBuy_Opt2.Visible = false;
+
+            table_Init(ref this.table2, "Спонсор");
+
+            if (this.rbTb2_Filter_Curr.Checked == true)
+            {
+                rbTb2_Filter_Curr_CheckedChanged(null, null);
+            }
+            else
+            {
+                this.rbTb2_Filter_Curr.Checked = true;
+            }
+            btnBuy_License_LinkClicked(null, null);
+
+            grbSell_Lic.Visible = false;
+            grbHomeBox.Visible = false;
+            grbSetting.Visible = false;
+            grbNetwork.Visible = false;
+            grbBuy_Lic.Visible = true;
+            grbBuy_Lic.BringToFront();
+        }
+
+        /// <summary>
+        /// Enables the picture of each level whose licences the sponsor has in stock.
+        /// </summary>
+        private void btnBuy_License_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            int ret = 0;
+            string[] sLevels = General.mfSVR_GetKeyLevels(ref ret);
+            if (sLevels == null)
+            {
+                switch (ret)
+                {
+                    case 1: MessageBox.Show("Ошибка в запросе! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                    default: MessageBox.Show("Неизвестная ошибка! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                }
+                return;
+            }
+
+            PictureBox[] picBuy = { picBuy_One, picBuy_Two, picBuy_Three, picBuy_Four };
+            Image[] iOn = { Properties.Resources.lic1_48, Properties.Resources.lic2_48, Properties.Resources.lic3_48, Properties.Resources.lic4_48 };
+            Image[] iOff = { Properties.Resources.lic1_48_dis, Properties.Resources.lic2_48_dis, Properties.Resources.lic3_48_dis, Properties.Resources.lic4_48_dis };
+            for (int i = 0; i < picBuy.Length; i++)
+            {
+                picBuy[i].Enabled = (sLevels[i] == "1");
+                picBuy[i].Image = picBuy[i].Enabled ? iOn[i] : iOff[i];
+            }
+        }
+
+        /// <summary>
+        /// Maps the selected row's status to the buy panel's links, as btnBuy_Opt1_Click and
+        /// btnBuy_Opt2_LinkClicked act on it. Every other status hides the link.
+        /// </summary>
+        private void table2_SelectionChanged(object sender, SelectionEventArgs e)
+        {
+            if (table2.SelectedItems != null && table2.SelectedItems.Length > 0)
+            {
+                XPTable.Models.Row r = table2.SelectedItems[0];
+                string sText1 = "";
+                string sText2 = "";
+                System.Drawing.Image iPic1 = null;
+                System.Drawing.Image iPic2 = null;
+
+                switch (r.Cells[3].Tag.ToString())
+                {
+                    case "-5":
+                    case "-3":
+                    case "-2":
+                    case "-1":
+                        sText1 = "Сменить спонсора"; iPic1 = Properties.Resources.sponsor_find_24;
+                        break;
+                    case "0":
+                    case "1":
+                        sText1 = "Отменить"; iPic1 = Properties.Resources.order_cancel_24;
+                        break;
+                    case "4":
+                        sText1 = "Отправить код"; iPic1 = Properties.Resources.money_send_24;
+                        break;
+                    case "5":
+                        sText1 = "Активировать"; iPic1 = Properties.Resources.key_accept_24;
+                        break;
+                }
+                switch (r.Cells[3].Tag.ToString())
+                {
+                    case "-3":
+                        sText2 = "Отправить код"; iPic2 = Properties.Resources.money_send_24;
+                        break;
+                    case "1":
+                    case "-2":
+                        sText2 = "Сообщить об оплате"; iPic2 = Properties.Resources.money_24;
+                        break;
+                }
+
+                picBuy_Opt1.Visible = (iPic1 != null);
+                picBuy_Opt1.Image = iPic1;
+                btnBuy_Opt1.Visible = (iPic1 != null);
+                btnBuy_Opt1.Text = sText1;
+
+                picBuy_Opt2.Visible = (iPic2 != null);
+                picBuy_Opt2.Image = iPic2;
+                btnBuy_Opt2.Visible = (iPic2 != null);
+                btnBuy_Opt2.Text = sText2;
+            }
+        }
+
+        /// <summary>
+        /// Fills the settings panel from the account's registration data and shows it.
+        /// </summary>
+        private void btnMenu_Setting_Click(object sender, EventArgs e)
+        {
+            int ret = 0;
+            string[] sData = General.mfSVR_GetRegData(General.usr_LOGIN, General.usr_PASS, ref ret);
+            if (sData == null)
+            {
+                switch (ret)
+                {
+                    case 1: MessageBox.Show("Ошибка в запросе! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                    default: MessageBox.Show("Неизвестная ошибка! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                }
+                return;
+            }
+            txtSetPass.Text = "";
+            txtSetPass2.Text = "";
+            txtSetMail.Text = sData[0];
+            txtSetWMZ.Text = sData[1];
+            txtSetICQ.Text = sData[2];
+            txtSetSkype.Text = sData[3];
+            txtSetURL.Text = sData[4];
+
+            grbBuy_Lic.Visible = false;
+            grbSell_Lic.Visible = false;
+            grbHomeBox.Visible = false;
+            grbNetwork.Visible = false;
+            grbSetting.Visible = true;
+            grbSetting.BringToFront();
+        }
+
+        private delegate bool SettingChange(string sKey, ref int ret);
+
+        /// <summary>
+        /// Asks for the picture code and sends one settings change; an empty value is refused.
+        /// </summary>
+        private void mfSetting_Change(string sValue, string sDone, SettingChange fChange)
+        {
+            if (sValue == "")
+            {
+                MessageBox.Show("Заполните поле для изменения!", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            frmCaptcha frm = new frmCaptcha();
+            frm.intMode = 0;
+            if (frm.ShowDialog() != DialogResult.Yes)
+            {
+                frm.Dispose();
+                return;
+            }
+            string sKey = frm.sKey;
+            frm.Dispose();
+
+            int ret = 0;
+            if (!fChange(sKey, ref ret))
+            {
+                switch (ret)
+                {
+                    case 1: MessageBox.Show("Ошибка в запросе! Попробуйте позже.", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                    case 2: MessageBox.Show("Неверный код с картинки! Повторите попытку.", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                    case 101: MessageBox.Show("Невозможно отправить запрос на сервер! Проверьте соединение.", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                    default: MessageBox.Show("Неизвестная ошибка! Попробуйте позже.", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Error); break;
+                }
+                return;
+            }
+            MessageBox.Show(sDone, "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        private void btnSetPass_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            if (txtSetPass.Text != txtSetPass2.Text)
+            {
+                MessageBox.Show("Пароли не совпадают! Повторите ввод.", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            mfSetting_Change(txtSetPass.Text, "Пароль успешно изменен!", delegate(string sKey, ref int ret)
+            {
+                if (!General.mfSVR_ChangePass(txtSetPass.Text, sKey, ref ret))
+                    return false;
+                General.usr_PASS = txtSetPass.Text;
+                return true;
+            });
+        }
+
+        private void btnSetMail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            mfSetting_Change(txtSetMail.Text, "E-Mail успешно изменен!", delegate(string sKey, ref int ret)
+            {
+                return General.mfSVR_ChangeMail(txtSetMail.Text, sKey, ref ret);
+            });
+        }
+
+        private void btnSetWMZ_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            mfSetting_Change(txtSetWMZ.Text, "WMZ-кошелек успешно изменен!", delegate(string sKey, ref int ret)
+            {
+                return General.mfSVR_ChangeWMZ(txtSetWMZ.Text, sKey, ref ret);
+            });
+        }
+
+        private void btnSetData_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            mfSetting_Change(txtSetICQ.Text + txtSetSkype.Text + txtSetURL.Text, "Данные успешно изменены!", delegate(string sKey, ref int ret)
+            {
+                return General.mfSVR_ChangeData(txtSetICQ.Text, txtSetSkype.Text, txtSetURL.Text, sKey, ref ret);
+            });
+        }
+
+        /// <summary>
+        /// Saves the file that frmPreReg.btnRecover_Click reads: the computer key encrypted
+        /// twice, in the reverse order of its reading.
+        /// </summary>
+        private void btnSetRecovery_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            SaveFileDialog sd = new SaveFileDialog();
+            sd.FileName = "recovery.screc";
+            sd.Filter = "Recovery Account File (*.screc)|*.screc";
+            if (sd.ShowDialog() != DialogResult.OK)
+                return;
+
+            string rs = Crypt.Encrypt(General.PID, "BackUP Recovery Account File");
+            rs = Crypt.Encrypt(rs, "Recovery Account File");
+            System.IO.File.WriteAllText(sd.FileName, rs);
+            MessageBox.Show("Файл восстановления успешно сохранен!", "Настройки - BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 }

@@ -726,7 +726,35 @@ namespace BrideFen
 				this.picSell_Opt2.Visible = false;
 				this.btnSell_Opt2.Visible = false;
 				
-				// The widths come from table2's width but are applied to table1's columns.
+				table_Init(ref this.table1, "От кого");
+				
+				// Setting Checked to true when it already is raises no CheckedChanged, so the
+				// handler is called directly to load the table.
+				if (this.rbTb1_Filter_Curr.Checked == true)
+				{
+						rbTb1_Filter_Curr_CheckedChanged(null, null);
+				}
+				else
+				{
+						this.rbTb1_Filter_Curr.Checked = true;
+				}
+				
+				// Only one group box is shown at a time, and BringToFront keeps it above the
+				// others.
+				grbBuy_Lic.Visible = false;
+				grbHomeBox.Visible = false;
+				grbSetting.Visible = false;
+				grbNetwork.Visible = false;
+				grbSell_Lic.Visible = true;
+				grbSell_Lic.BringToFront();
+		}
+
+		/// <summary>
+		/// Builds a table's columns (date, user, level, status, note) and colours.
+		/// </summary>
+		private void table_Init(ref XPTable.Models.Table mTable, string sUser)
+		{
+				// The widths come from table2's width but are applied to the table's columns.
 				int Width1 = this.table2.Width;
 				
 				int[] wCl = new int[5];
@@ -739,14 +767,14 @@ namespace BrideFen
 				wCl[3] = Convert.ToInt32(Width1*0.06);
 				wCl[4] = Convert.ToInt32(Width1*0.47);
 				
-				this.table1.BeginUpdate();
+				mTable.BeginUpdate();
 				
 				// Dropping the old model inside BeginUpdate means repeated clicks replace the
 				// columns instead of adding to them.
-				this.table1.ColumnModel = null;
+				mTable.ColumnModel = null;
 				
 				XPTable.Models.TextColumn textCol2 = new XPTable.Models.TextColumn("Дата", wCl[0]);
-				XPTable.Models.ImageColumn imgCol1 = new XPTable.Models.ImageColumn("От кого", wCl[1]);
+				XPTable.Models.ImageColumn imgCol1 = new XPTable.Models.ImageColumn(sUser, wCl[1]);
 				XPTable.Models.ImageColumn imgCol2 = new XPTable.Models.ImageColumn("ЛЦ", wCl[2]);
 				XPTable.Models.ImageColumn imgCol3 = new XPTable.Models.ImageColumn("СТС", wCl[3]);
 				XPTable.Models.TextColumn textCol5 = new XPTable.Models.TextColumn("Примечание", wCl[4]);
@@ -773,9 +801,9 @@ namespace BrideFen
 				
 				// Cells are drawn by position, so this array order fixes which cell value lands
 				// under which header.
-				this.table1.ColumnModel = new XPTable.Models.ColumnModel(new XPTable.Models.Column[] { textCol2, imgCol1, imgCol2, imgCol3, textCol5 });
+				mTable.ColumnModel = new XPTable.Models.ColumnModel(new XPTable.Models.Column[] { textCol2, imgCol1, imgCol2, imgCol3, textCol5 });
 				
-				this.table1.EndUpdate();
+				mTable.EndUpdate();
 				
 				XPTable.Renderers.GradientHeaderRenderer gradient;
 				
@@ -784,42 +812,22 @@ namespace BrideFen
 				gradient.EndColor = Color.FromArgb(84, 92, 154);
 				gradient.ForeColor = Color.FromArgb(255, 255, 255);
 				
-				this.table1.HeaderRenderer = gradient;
+				mTable.HeaderRenderer = gradient;
 				
-				this.table1.BorderStyle = BorderStyle.None;
-				this.table1.ColumnModel.HeaderHeight = 28;
+				mTable.BorderStyle = BorderStyle.None;
+				mTable.ColumnModel.HeaderHeight = 28;
 				
-				this.table1.BackColor = Color.FromArgb(200, 202, 225);
+				mTable.BackColor = Color.FromArgb(200, 202, 225);
 				
 				// This keeps the current sorted-column colour and sets its alpha to 110. The
 				// selection colours use alpha 205.
-				this.table1.SortedColumnBackColor = Color.FromArgb(110, this.table1.SortedColumnBackColor);
-				this.table1.SelectionBackColor = Color.FromArgb(205, 85, 93, 155);
-				this.table1.SelectionForeColor = Color.FromArgb(255, 255, 255);
-				this.table1.UnfocusedSelectionBackColor = Color.FromArgb(205, 85, 93, 155);
-				this.table1.UnfocusedSelectionForeColor = Color.FromArgb(255, 255, 255);
+				mTable.SortedColumnBackColor = Color.FromArgb(110, mTable.SortedColumnBackColor);
+				mTable.SelectionBackColor = Color.FromArgb(205, 85, 93, 155);
+				mTable.SelectionForeColor = Color.FromArgb(255, 255, 255);
+				mTable.UnfocusedSelectionBackColor = Color.FromArgb(205, 85, 93, 155);
+				mTable.UnfocusedSelectionForeColor = Color.FromArgb(255, 255, 255);
 				
-				this.table1.EnableWordWrap = true;
-				
-				// Setting Checked to true when it already is raises no CheckedChanged, so the
-				// handler is called directly to load the table.
-				if (this.rbTb1_Filter_Curr.Checked == true)
-				{
-						rbTb1_Filter_Curr_CheckedChanged(null, null);
-				}
-				else
-				{
-						this.rbTb1_Filter_Curr.Checked = true;
-				}
-				
-				// Only one group box is shown at a time, and BringToFront keeps it above the
-				// others.
-				grbBuy_Lic.Visible = false;
-				grbHomeBox.Visible = false;
-				grbSetting.Visible = false;
-				grbNetwork.Visible = false;
-				grbSell_Lic.Visible = true;
-				grbSell_Lic.BringToFront();
+				mTable.EnableWordWrap = true;
 		}
 	}
 }
