@@ -15,5 +15,5 @@ fi
 exe="$here/src/bin/Debug/net48"
 cp "$here/stubs/bridefen.install" "$exe/"
 cd "$exe"
-MONO_IOMAP=all http_proxy=http://127.0.0.1:$port MONO_PATH="$here/stubs/System.Management/bin/Debug/net48" \
+FONTCONFIG_FILE="$here/fonts.conf" MONO_IOMAP=all http_proxy=http://127.0.0.1:$port MONO_PATH="$here/stubs/System.Management/bin/Debug/net48" \
     PATH="$here/stubs:$PATH" mono BrideFen.exe

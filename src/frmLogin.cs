@@ -33,7 +33,7 @@ namespace BrideFen
             // btnClose
             // 
             this.btnClose.BackgroundImage = global::BrideFen.Properties.Resources.close_normal;
-            this.btnClose.Location = new System.Drawing.Point(236, 2);
+            this.btnClose.Location = new System.Drawing.Point(228, 2);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(44, 16);
             this.btnClose.TabStop = false;
