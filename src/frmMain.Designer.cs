@@ -737,50 +737,50 @@ namespace BrideFen
             // 
             // btnSetPass
             // 
-            this.btnSetPass.AutoSize = true;
             this.btnSetPass.BackColor = System.Drawing.Color.Transparent;
             this.btnSetPass.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
             this.btnSetPass.Location = new System.Drawing.Point(384, 61);
+            this.btnSetPass.Size = new System.Drawing.Size(200, 17);
             this.btnSetPass.Text = "Сменить пароль";
             this.btnSetPass.Name = "btnSetPass";
             this.btnSetPass.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSetPass_LinkClicked);
             // 
             // btnSetMail
             // 
-            this.btnSetMail.AutoSize = true;
             this.btnSetMail.BackColor = System.Drawing.Color.Transparent;
             this.btnSetMail.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
             this.btnSetMail.Location = new System.Drawing.Point(384, 91);
+            this.btnSetMail.Size = new System.Drawing.Size(200, 17);
             this.btnSetMail.Text = "Сменить E-Mail";
             this.btnSetMail.Name = "btnSetMail";
             this.btnSetMail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSetMail_LinkClicked);
             // 
             // btnSetWMZ
             // 
-            this.btnSetWMZ.AutoSize = true;
             this.btnSetWMZ.BackColor = System.Drawing.Color.Transparent;
             this.btnSetWMZ.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
             this.btnSetWMZ.Location = new System.Drawing.Point(384, 121);
+            this.btnSetWMZ.Size = new System.Drawing.Size(200, 17);
             this.btnSetWMZ.Text = "Сменить кошелек";
             this.btnSetWMZ.Name = "btnSetWMZ";
             this.btnSetWMZ.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSetWMZ_LinkClicked);
             // 
             // btnSetData
             // 
-            this.btnSetData.AutoSize = true;
             this.btnSetData.BackColor = System.Drawing.Color.Transparent;
             this.btnSetData.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
             this.btnSetData.Location = new System.Drawing.Point(384, 211);
+            this.btnSetData.Size = new System.Drawing.Size(200, 17);
             this.btnSetData.Text = "Сменить данные";
             this.btnSetData.Name = "btnSetData";
             this.btnSetData.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSetData_LinkClicked);
             // 
             // btnSetRecovery
             // 
-            this.btnSetRecovery.AutoSize = true;
             this.btnSetRecovery.BackColor = System.Drawing.Color.Transparent;
             this.btnSetRecovery.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
             this.btnSetRecovery.Location = new System.Drawing.Point(12, 250);
+            this.btnSetRecovery.Size = new System.Drawing.Size(300, 17);
             this.btnSetRecovery.Text = "Сохранить файл восстановления аккаунта";
             this.btnSetRecovery.Name = "btnSetRecovery";
             this.btnSetRecovery.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSetRecovery_LinkClicked);
