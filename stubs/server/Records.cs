@@ -1,7 +1,7 @@
 // Stand-in for the license server (license-hub.example) and the picture-code service
 // (payservice.example), for running and testing this project here. This file holds the
 // records (accounts, orders, messages), their state file, and the answers of regs.php and
-// orders.php as /work/shared/protocol.md gives them.
+// orders.php: this code is where those answers are defined.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ namespace BrideFenStandIn
     {
         public int Id, Parent;                      // Parent: the account it registered under, 0 none
         public string Key, Login, Pass, Email, Wmz, Icq, Skype, Url;
-        public int[] Sponsor = new int[4];          // per level I..IV, 0 = none (then its own)
+        public int[] Sponsor = new int[4];          // per level I..IV, 0 = none
         public int[] Stock = new int[4], Bought = new int[4], Sold = new int[4];
     }
 
@@ -193,12 +193,12 @@ namespace BrideFenStandIn
                 || !string.Equals(code, CodeOf(sid), StringComparison.OrdinalIgnoreCase)) throw new Reply("#err_002");
         }
 
-        Account Auth(Dictionary<string, string> f)
+        Account Auth(Dictionary<string, string> f, string refusal = "#err_202")
         {
             string key = Get(f, "p_k"), login = Get(f, "n_m"), pass = Get(f, "p_s");
             var a = ByLogin(login);
             if (a == null || !string.Equals(a.Pass, pass, StringComparison.OrdinalIgnoreCase)
-                || !string.Equals(a.Key, key, StringComparison.OrdinalIgnoreCase)) throw new Reply("#err_202");
+                || !string.Equals(a.Key, key, StringComparison.OrdinalIgnoreCase)) throw new Reply(refusal);
             return a;
         }
 
@@ -290,7 +290,7 @@ namespace BrideFenStandIn
                 {
                     Captcha(f);
                     string newKey = Get(f, "n_p_k");
-                    me = Auth(f);                   // the old key, login and password
+                    me = Auth(f, "#err_203");       // the old key, login and password
                     var holder = ByKey(newKey);
                     if (newKey.Length == 0 || (holder != null && holder != me)) throw new Reply("#err_001");
                     me.Key = newKey;
@@ -298,7 +298,7 @@ namespace BrideFenStandIn
                 }
                 case "g.us.k.i":
                     me = Auth(f);
-                    return string.Join("|", Enumerable.Range(1, 4).Select(l => SponsorOf(me, l).Stock[l - 1] > 0 ? "1" : "0"));
+                    return string.Join("|", Enumerable.Range(1, 4).Select(l => ById(me.Sponsor[l - 1])?.Stock[l - 1] > 0 ? "1" : "0"));
 
                 case "g.us.sp.i":
                     me = Auth(f);
@@ -396,7 +396,7 @@ namespace BrideFenStandIn
                     me = Auth(f);
                     int level = Int(f, "l_l", 1, 4);
                     if (orders.Any(o => o.Buyer == me.Id && o.Level == level && !o.Ended)) throw new Reply("#err_003");
-                    NewOrder(me, SponsorOf(me, level), level);
+                    NewOrder(me, ById(me.Sponsor[level - 1]) ?? throw new Reply("#err_001"), level);
                     return Done();
                 }
                 case "ord.sp.ch":
