@@ -749,7 +749,8 @@ namespace BrideFen
             // 
             this.btnSetMail.BackColor = System.Drawing.Color.Transparent;
             this.btnSetMail.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
-            this.btnSetMail.Location = new System.Drawing.Point(384, 91);
+            this.btnSetMail.Location = new System.Drawing.Point(382, 91);
+            this.btnSetMail.Padding = new System.Windows.Forms.Padding(2, 0, 0, 0);
             this.btnSetMail.Size = new System.Drawing.Size(200, 17);
             this.btnSetMail.Text = "Сменить E-Mail";
             this.btnSetMail.Name = "btnSetMail";
@@ -759,7 +760,8 @@ namespace BrideFen
             // 
             this.btnSetWMZ.BackColor = System.Drawing.Color.Transparent;
             this.btnSetWMZ.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
-            this.btnSetWMZ.Location = new System.Drawing.Point(384, 121);
+            this.btnSetWMZ.Location = new System.Drawing.Point(382, 121);
+            this.btnSetWMZ.Padding = new System.Windows.Forms.Padding(2, 0, 0, 0);
             this.btnSetWMZ.Size = new System.Drawing.Size(200, 17);
             this.btnSetWMZ.Text = "Сменить кошелек";
             this.btnSetWMZ.Name = "btnSetWMZ";
