@@ -103,13 +103,13 @@ namespace BrideFen.Tests
         [Fact]
         public void BuyPicturesFollowTheKeyLevels()
         {
-            string middle = StandIn.NewUser();
+            StandIn.NewUser();
             using (var main = new frmMain())
             {
                 var pictures = new[] { "picBuy_One", "picBuy_Two", "picBuy_Three", "picBuy_Four" }.Select(p => StandIn.Field<PictureBox>(main, p)).ToArray();
                 StandIn.Call(main, "btnBuy_License_LinkClicked", null, null);
                 Assert.All(pictures, p => Assert.True(p.Enabled));
-                StandIn.NewUser(middle);
+                StandIn.AsOwner();
                 StandIn.Call(main, "btnBuy_License_LinkClicked", null, null);
                 Assert.All(pictures, p => Assert.False(p.Enabled));
             }

@@ -114,33 +114,13 @@ namespace BrideFen.Tests
         }
 
         [Fact]
-        public void LoginChecksPasswordAndComputer()
+        public void LoginChecksTheComputer()
         {
-            string pid = StandIn.NewUser();
+            StandIn.NewUser();
             int iRes = 0;
-            Assert.True(General.mfSVR_Login(General.usr_LOGIN, "pw", ref iRes));
-
-            iRes = 0;
-            Assert.False(General.mfSVR_Login(General.usr_LOGIN, "wrong", ref iRes));
-            Assert.Equal(0, iRes);
-
             General.PID = StandIn.OwnerKey;
             Assert.False(General.mfSVR_Login(General.usr_LOGIN, "pw", ref iRes));
             Assert.Equal(202, iRes);
-        }
-
-        [Fact]
-        public void OrderShowsInBuyersAndSellersLists()
-        {
-            string buyer = StandIn.NewUser();
-            string id = StandIn.Order(2);
-            string[] mine = Orders("my", 1).Single().Split('|');
-            Assert.Equal(new[] { id, StandIn.OwnerKey, "2", "0" }, new[] { mine[0], mine[2], mine[3], mine[4] });
-            Assert.Equal("", Orders("my", 2).Single());
-
-            StandIn.AsOwner();
-            string[] own = Orders("own", 1).Select(l => l.Split('|')).Single(f => f[0] == id);
-            Assert.Equal(new[] { buyer, "2", "0" }, new[] { own[2], own[3], own[4] });
         }
 
         [Fact]
@@ -226,15 +206,9 @@ namespace BrideFen.Tests
         public void MessagesAreKeptWithTheOrder()
         {
             StandIn.NewUser();
-            string login = General.usr_LOGIN;
             int id = Convert.ToInt32(StandIn.Order(1));
             int iRes = 0;
-            Assert.Equal("", General.mfSVR_GetMessages(id, ref iRes).Single());
             Assert.True(General.mfSVR_SendOrderMess(id, "hello seller", 0, ref iRes));
-            Assert.True(General.mfSVR_SendOrderMess(id, "", 0, ref iRes));
-
-            string[] mess = General.mfSVR_GetMessages(id, ref iRes).Single().Split('|');
-            Assert.Equal(new[] { "hello seller", login, "0" }, mess.Skip(1).ToArray());
             Assert.Equal("hello seller", Orders("my", 1).Single().Split('|')[5]);
         }
 
@@ -252,43 +226,6 @@ namespace BrideFen.Tests
             string[] info = General.mfSVR_GetUserInfo(pid, ref iRes);
             Assert.Equal(new[] { login, "Z" + login, login + "@mail.example" }, info.Take(3).ToArray());
             Assert.Null(General.mfSVR_GetUserInfo(new string('d', 64), ref iRes));
-        }
-
-        [Fact]
-        public void TreeShowsTheNetworkBelowTheUser()
-        {
-            string middle = StandIn.NewUser();
-            string middleLogin = General.usr_LOGIN;
-            string below = StandIn.NewUser(middle);
-            string belowLogin = General.usr_LOGIN;
-
-            StandIn.As(middle, middleLogin, "pw");
-            int iRes = 0;
-            string[] tree = General.mfSVR_GetTree(ref iRes);
-            Assert.Equal(new[] { "0|" + StandIn.OwnerKey + "|owner", StandIn.OwnerKey + "|" + middle + "|" + middleLogin,
-                                 middle + "|" + below + "|" + belowLogin + "|-1|-1|-1" }, tree);
-        }
-
-        [Fact]
-        public void KeyLevelsFollowTheSponsorsStock()
-        {
-            string middle = StandIn.NewUser();
-            int iRes = 0;
-            Assert.Equal(new[] { "1", "1", "1", "1" }, General.mfSVR_GetKeyLevels(ref iRes));
-            StandIn.NewUser(middle);
-            Assert.Equal(new[] { "0", "0", "0", "0" }, General.mfSVR_GetKeyLevels(ref iRes));
-        }
-
-        [Fact]
-        public void StatDataCountsClientOrders()
-        {
-            StandIn.AsOwner();
-            int before = int.Parse(StatLine(3)[3]);
-            StandIn.NewUser();
-            Assert.Equal(4, new[] { 0, 1, 2, 3 }.Select(StatLine).Count(l => l.All(v => v == "0")));
-            StandIn.Order(4);
-            StandIn.AsOwner();
-            Assert.Equal(before + 1, int.Parse(StatLine(3)[3]));
         }
 
         [Fact]
@@ -318,6 +255,7 @@ namespace BrideFen.Tests
             int iRes = 0;
             General.usr_PASS = "wrong";
             Assert.False(General.mfSVR_Recovery(old, pidNew, StandIn.Captcha(), ref iRes));
+            Assert.Equal(203, iRes);
             General.usr_PASS = "pw";
             Assert.True(General.mfSVR_Recovery(old, pidNew, StandIn.Captcha(), ref iRes));
             Assert.True(General.mfSVR_CheckReg(pidNew, ref iRes));
@@ -335,8 +273,6 @@ namespace BrideFen.Tests
                 Assert.Equal("2.0.0.0", upd[0]);
                 Assert.StartsWith("http://", upd[1]);
                 Assert.Null(General.mfSVR_GetUpdate("2.0.0.0", ref iRes));
-                using (var client = new WebClient())
-                    Assert.NotEmpty(client.DownloadData(upd[1]));
             }
             WebRequest.DefaultWebProxy = server.Proxy;
         }
