@@ -26,7 +26,7 @@ namespace BrideFen
 		public static byte[] Decrypt(byte[] data, string password)
 		{
 			BinaryReader r = new BinaryReader(InternalDecrypt(data, password));
-			return r.ReadBytes((int)r.BaseStream.Length);
+			return r.ReadBytes(data.Length);
 		}
 		
 		public static string Decrypt(string data, string password)

@@ -36,6 +36,13 @@ namespace BrideFen.Tests
         }
 
         [Fact]
+        public void CryptDecryptsWhatItEncrypts()
+        {
+            byte[] data = { 1, 2, 3, 250, 0, 7 };
+            Assert.Equal(data, Crypt.Decrypt(Crypt.Encrypt(data, "Install File"), "Install File"));
+        }
+
+        [Fact]
         public void ServerOutOfReachGivesNoConnection()
         {
             var saved = WebRequest.DefaultWebProxy;
