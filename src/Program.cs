@@ -52,7 +52,7 @@ namespace BrideFen
                 // Each bundled file is written only when absent, so an existing copy next to the
                 // executable is kept as is.
                 byte[] bZipLib = Properties.Resources.ICSharpCode_SharpZipLib;
-                FileStream stZipLib = new FileStream("ICSharpCode.SharpZipLib.dll", FileMode.Create, FileAccess.Write);
+                FileStream stZipLib = new FileStream(Application.StartupPath + @"\ICSharpCode.SharpZipLib.dll", FileMode.Create, FileAccess.Write);
                 stZipLib.Write(bZipLib, 0, bZipLib.Length);
                 stZipLib.Close();
             }
@@ -60,7 +60,7 @@ namespace BrideFen
             if (!File.Exists(Application.StartupPath + @"\XPTable.dll"))
             {
                 byte[] bXPTable = Properties.Resources.XPTable;
-                FileStream stXPTable = new FileStream("XPTable.dll", FileMode.Create, FileAccess.Write);
+                FileStream stXPTable = new FileStream(Application.StartupPath + @"\XPTable.dll", FileMode.Create, FileAccess.Write);
                 stXPTable.Write(bXPTable, 0, bXPTable.Length);
                 stXPTable.Close();
             }
@@ -68,7 +68,7 @@ namespace BrideFen
             if (!File.Exists(Application.StartupPath + @"\BrideFen.chm"))
             {
                 byte[] bManual = Properties.Resources.Manual;
-                FileStream stManual = new FileStream("BrideFen.chm", FileMode.Create, FileAccess.Write);
+                FileStream stManual = new FileStream(Application.StartupPath + @"\BrideFen.chm", FileMode.Create, FileAccess.Write);
                 stManual.Write(bManual, 0, bManual.Length);
                 stManual.Close();
             }
@@ -76,7 +76,7 @@ namespace BrideFen
             if (!File.Exists(Application.StartupPath + @"\README!!!.txt"))
             {
                 byte[] bReadMe = Properties.Resources.README;
-                FileStream stReadMe = new FileStream("README!!!.txt", FileMode.Create, FileAccess.Write);
+                FileStream stReadMe = new FileStream(Application.StartupPath + @"\README!!!.txt", FileMode.Create, FileAccess.Write);
                 stReadMe.Write(bReadMe, 0, bReadMe.Length);
                 stReadMe.Close();
             }
