@@ -171,16 +171,16 @@ namespace BrideFen
                 switch (sResponse.ToLower())
                 {
                     case "false":
-                        break;
+                        return null;
                     case "#err_001":
                         iRes = 1;
-                        break;
+                        return null;
                     case "#err_202":
                         iRes = 202;
-                        break;
+                        return null;
                     case "#err_203":
                         iRes = 203;
-                        break;
+                        return null;
                 }
                 if (mRes.Length > 0)
                     return mRes;
@@ -413,16 +413,16 @@ namespace BrideFen
                 switch (sResponse.ToLower())
                 {
                     case "false":
-                        break;
+                        return null;
                     case "#err_001":
                         iRes = 1;
-                        break;
+                        return null;
                     case "#err_202":
                         iRes = 202;
-                        break;
+                        return null;
                     case "#err_203":
                         iRes = 203;
-                        break;
+                        return null;
                 }
                 if (mRes.Length > 0)
                     return mRes;
@@ -470,16 +470,16 @@ namespace BrideFen
                 switch (sResponse.ToLower())
                 {
                     case "false":
-                        break;
+                        return null;
                     case "#err_001":
                         iRes = 1;
-                        break;
+                        return null;
                     case "#err_202":
                         iRes = 202;
-                        break;
+                        return null;
                     case "#err_203":
                         iRes = 203;
-                        break;
+                        return null;
                 }
                 if (mRes.Length > 0)
                     return mRes;
@@ -530,13 +530,13 @@ namespace BrideFen
                         return null;
                     case "#err_001":
                         iRes = 1;
-                        break;
+                        return null;
                     case "#err_202":
                         iRes = 202;
-                        break;
+                        return null;
                     case "#err_203":
                         iRes = 203;
-                        break;
+                        return null;
                 }
                 if (mRes.Length > 0)
                     return mRes;
@@ -1308,13 +1308,13 @@ namespace BrideFen
                         return null;
                     case "#err_001":
                         iRes = 1;
-                        break;
+                        return null;
                     case "#err_202":
                         iRes = 202;
-                        break;
+                        return null;
                     case "#err_203":
                         iRes = 203;
-                        break;
+                        return null;
                 }
                 if (mRes.Length > 0)
                     return mRes;

@@ -265,8 +265,8 @@ namespace BrideFen
 
       string[] st = General.mfSVR_GetMessages(intOrder,ref count);
 
-      // An empty first element means the order has no messages.
-      if (st[0] != "")
+      // A refused request or an empty first element leaves no messages to show.
+      if (st != null && st[0] != "")
       {
         foreach (string strS in st)
         {

@@ -128,6 +128,10 @@ namespace BrideFen.Tests
             General.PID = StandIn.OwnerKey;
             Assert.False(General.mfSVR_Login(General.usr_LOGIN, "pw", ref iRes));
             Assert.Equal(202, iRes);
+            iRes = 0;
+            Assert.Null(General.mfSVR_GetOrders("my", 1, ref iRes));
+            Assert.Equal(202, iRes);
+            Assert.Null(General.mfSVR_GetMessages(1, ref iRes));
         }
 
         [Fact]
