@@ -681,7 +681,7 @@ namespace BrideFen
             WebResponse oRes = null;
             string sResponse = "";
             string sParams = "";
-            sParams = "op=ord.s.ms&p_k=" + PID + "&n_m=" + usr_LOGIN + "&m_d=" + mode.ToString() + "&p_s=" + MD5Hash(usr_PASS) + "&o_i=" + iOrder.ToString() + "&m_s=" + sMess;
+            sParams = "op=ord.s.ms&p_k=" + PID + "&n_m=" + usr_LOGIN + "&m_d=" + mode.ToString() + "&p_s=" + MD5Hash(usr_PASS) + "&o_i=" + iOrder.ToString() + "&m_s=" + WebUtility.UrlEncode(sMess);
             try
             {
                 byte[] bPost = System.Text.Encoding.GetEncoding("utf-8").GetBytes(sParams);
@@ -794,7 +794,7 @@ namespace BrideFen
             WebResponse oRes = null;
             string sResponse = "";
             string sParams = "";
-            sParams = "op=ch.pr.d.a&p_k=" + PID + "&n_m=" + usr_LOGIN + "&p_s=" + MD5Hash(usr_PASS) + "&n_i_q=" + sNewIcq + "&n_s_y=" + sNewSkype + "&n_u_l=" + sNewUrl + "&s_i=" + SID + "&c_k=" + sKey;
+            sParams = "op=ch.pr.d.a&p_k=" + PID + "&n_m=" + usr_LOGIN + "&p_s=" + MD5Hash(usr_PASS) + "&n_i_q=" + sNewIcq + "&n_s_y=" + sNewSkype + "&n_u_l=" + WebUtility.UrlEncode(sNewUrl) + "&s_i=" + SID + "&c_k=" + sKey;
             try
             {
                 byte[] bPost = System.Text.Encoding.GetEncoding("utf-8").GetBytes(sParams);
@@ -1149,7 +1149,7 @@ namespace BrideFen
                                     "&n_m=" + parm[2] + //login
                                     "&p_s=" + MD5Hash(parm[3]) + //pass
                                     "&e_ml=" + parm[4] + //email
-                                    "&u_l=" + parm[5] + //url
+                                    "&u_l=" + WebUtility.UrlEncode(parm[5]) + //url
                                     "&i_q=" + parm[6] + //icq
                                     "&w_z=" + parm[7] + //wmz
                                     "&sk_p=" + parm[8] + //skype

@@ -168,7 +168,7 @@ namespace BrideFenStandIn
             return -1;
         }
 
-        /// <summary>Split on '&amp;', each pair at its first '=', values as they are (no URL-decoding).</summary>
+        /// <summary>Split on '&amp;', each pair at its first '=', values URL-decoded as a form's are.</summary>
         static Dictionary<string, string> Fields(string text)
         {
             var f = new Dictionary<string, string>();
@@ -177,7 +177,7 @@ namespace BrideFenStandIn
             {
                 int eq = pair.IndexOf('=');
                 string name = eq < 0 ? pair : pair.Substring(0, eq), value = eq < 0 ? "" : pair.Substring(eq + 1);
-                if (!f.ContainsKey(name)) f[name] = value;
+                if (!f.ContainsKey(name)) f[name] = WebUtility.UrlDecode(value);
             }
             return f;
         }

@@ -219,8 +219,8 @@ namespace BrideFen.Tests
             StandIn.NewUser();
             int id = Convert.ToInt32(StandIn.Order(1));
             int iRes = 0;
-            Assert.True(General.mfSVR_SendOrderMess(id, "hello seller", 0, ref iRes));
-            Assert.Equal("hello seller", Orders("my", 1).Single().Split('|')[5]);
+            Assert.True(General.mfSVR_SendOrderMess(id, "hello seller, 2+2=4 & thanks", 0, ref iRes));
+            Assert.Equal("hello seller, 2+2=4 & thanks", Orders("my", 1).Single().Split('|')[5]);
         }
 
         [Fact]
