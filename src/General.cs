@@ -81,8 +81,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -138,8 +138,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -195,8 +195,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -252,8 +252,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -313,8 +313,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -380,8 +380,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -437,8 +437,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -494,8 +494,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -551,8 +551,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -609,8 +609,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -667,8 +667,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -722,8 +722,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -780,8 +780,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -838,8 +838,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -896,8 +896,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -954,8 +954,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1011,8 +1011,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1068,8 +1068,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1124,8 +1124,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1209,8 +1209,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1272,8 +1272,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1329,8 +1329,8 @@ namespace BrideFen
             {
                 try
                 {
-                    if (oReq != null) oReq.GetRequestStream().Close();
                     if (oRes != null) oRes.GetResponseStream().Close();
+                    if (oReq != null) oReq.GetRequestStream().Close();
                 }
                 catch { }
             }
@@ -1443,9 +1443,9 @@ namespace BrideFen
         //Архивировать файлы в ZIP-формат
         public static bool ArchivedFiles(string ArchiveFile, params object[] Files)
         {
+            ZipFile zip = null;
             try
             {
-                ZipFile zip;
                 if (!File.Exists(ArchiveFile)) zip = ZipFile.Create(ArchiveFile);
                 else zip = new ZipFile(ArchiveFile);
                 if (zip == null) return false;
@@ -1458,6 +1458,7 @@ namespace BrideFen
                 return true;
             }
             catch { return false; }
+            finally { if (zip != null) zip.Close(); }
         }
 
         //Создать мастер-ключ регистрации

@@ -225,10 +225,9 @@ namespace BrideFenStandIn
 
         /// <summary>
         /// Answers and lets the caller close. The text answers of regs.php and orders.php have no
-        /// Content-Length: their end is the closed connection. The client never closes those
-        /// responses (its finally block throws first), and Mono's WebRequest only gives the
-        /// connection back when the body ends at the close; with a Content-Length the third call
-        /// of the program waits for a free connection until it times out.
+        /// Content-Length: their end is the closed connection. With a Content-Length, Mono's
+        /// WebRequest keeps the proxied connection for a later request, which then fails on the
+        /// connection the stand-in has closed.
         /// </summary>
         static void Respond(NetworkStream s, string status, string type, byte[] body, bool headOnly, bool length = true)
         {
