@@ -376,8 +376,9 @@ namespace BrideFen
             gfx.DrawImage(imgSrc, rect, 
                 marginPixel, marginPixel, width-marginPixel-marginPixel,height-marginPixel-marginPixel, GraphicsUnit.Pixel, attributes);
 
-            destPanel.BackgroundImage = Bitmap.FromHbitmap(bmp.GetHbitmap());
+            destPanel.BackgroundImage = bmp;
             gfx.Dispose();
+            attributes.Dispose();
         }
 
         internal static void mfDrawWindow( Form destWnd, System.Drawing.Image imgSrc)
@@ -424,11 +425,11 @@ namespace BrideFen
             // top-middle
             rect = new Rectangle(marginPixel, 0, destWidth-53-marginPixel, 28);
             gfx.DrawImage(imgSrc, rect, 
-                marginPixel, 0, width-54-marginPixel, 28, GraphicsUnit.Pixel, attributes);
+                marginPixel, 0, width-53-marginPixel, 28, GraphicsUnit.Pixel, attributes);
             // bottom-middle
             rect = new Rectangle(marginPixel, destHeight-marginPixel, destWidth-53-marginPixel, marginPixel);
             gfx.DrawImage(imgSrc, rect, 
-                marginPixel, height-marginPixel, width-marginPixel-marginPixel, marginPixel, GraphicsUnit.Pixel, attributes);
+                marginPixel, height-marginPixel, width-53-marginPixel, marginPixel, GraphicsUnit.Pixel, attributes);
 
             // center
             rect = new Rectangle(marginPixel, 28, destWidth-53-marginPixel,destHeight-28-marginPixel);
@@ -439,8 +440,10 @@ namespace BrideFen
             gfx.DrawString(destWnd.Text, fw, Brushes.DarkBlue, 7, 6);
             gfx.DrawString(destWnd.Text, fw, Brushes.White, 6, 5);
 
-            destWnd.BackgroundImage = Bitmap.FromHbitmap(bmp.GetHbitmap());
+            destWnd.BackgroundImage = bmp;
             gfx.Dispose();
+            fw.Dispose();
+            attributes.Dispose();
         }
 
         public void mfSetMode(int mode)

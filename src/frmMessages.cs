@@ -181,8 +181,9 @@ namespace BrideFen
       rect = new Rectangle(b, b, destWidth - b - b, destHeight - b - b);
       g.DrawImage(imgSrc, rect, b, b, srcWidth - b - b, srcHeight - b - b, GraphicsUnit.Pixel, imgAttrib);
 
-      destPanel.BackgroundImage = System.Drawing.Image.FromHbitmap(bm.GetHbitmap());
+      destPanel.BackgroundImage = bm;
       g.Dispose();
+      imgAttrib.Dispose();
     }
 
     private void mfDrawWindow(Form destWnd, Image imgSrc)
@@ -228,10 +229,10 @@ namespace BrideFen
       rect = new Rectangle(b, 0, destWidth - 53 - b, 28);
       // The band between the left border and the 53-pixel right part is stretched from the source.
       // For the 424-pixel-wide form that band is 424 - 53 - 6 = 365 pixels wide.
-      g.DrawImage(imgSrc, rect, b, 0, srcWidth - 54 - b, 28, GraphicsUnit.Pixel, imgAttrib);
+      g.DrawImage(imgSrc, rect, b, 0, srcWidth - 53 - b, 28, GraphicsUnit.Pixel, imgAttrib);
 
       rect = new Rectangle(b, destHeight - b, destWidth - 53 - b, b);
-      g.DrawImage(imgSrc, rect, b, srcHeight - b, srcWidth - b - b, b, GraphicsUnit.Pixel, imgAttrib);
+      g.DrawImage(imgSrc, rect, b, srcHeight - b, srcWidth - 53 - b, b, GraphicsUnit.Pixel, imgAttrib);
 
       rect = new Rectangle(b, 28, destWidth - 53 - b, destHeight - 28 - b);
       g.DrawImage(imgSrc, rect, b, 28, srcWidth - 53 - b, srcHeight - 28 - b, GraphicsUnit.Pixel, imgAttrib);
@@ -244,8 +245,10 @@ namespace BrideFen
       g.DrawString(destWnd.Text, fnt, System.Drawing.Brushes.DarkBlue, 7, 6);
       g.DrawString(destWnd.Text, fnt, System.Drawing.Brushes.White, 6, 5);
  
-      destWnd.BackgroundImage = System.Drawing.Image.FromHbitmap(bm.GetHbitmap());
+      destWnd.BackgroundImage = bm;
       g.Dispose();
+      fnt.Dispose();
+      imgAttrib.Dispose();
     }
    
     /// <summary>

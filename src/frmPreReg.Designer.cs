@@ -237,9 +237,10 @@ namespace BrideFen
             rect = new System.Drawing.Rectangle(destBorder, destBorder, destWidth - destBorder - destBorder, destHeight - destBorder - destBorder);
             imgGrp.DrawImage(imgSrc, rect, destBorder, destBorder, srcWidth - destBorder - destBorder, srcHeight - destBorder - destBorder, System.Drawing.GraphicsUnit.Pixel, imgAttr);
 
-            destPanel.BackgroundImage = System.Drawing.Image.FromHbitmap(destPanelBack.GetHbitmap());
+            destPanel.BackgroundImage = destPanelBack;
 
             imgGrp.Dispose();
+            imgAttr.Dispose();
         }
         /// <summary>
         /// Преорисовка формы по заданному ресурсу.
@@ -285,10 +286,10 @@ namespace BrideFen
 
             //Верхний
             rect = new System.Drawing.Rectangle(destBorder, 0, destWidth - 53 - destBorder, 28);
-            imgGrp.DrawImage(imgSrc, rect, destBorder, 0, srcWidth - 54 - destBorder, 28, System.Drawing.GraphicsUnit.Pixel, imgAttr);
+            imgGrp.DrawImage(imgSrc, rect, destBorder, 0, srcWidth - 53 - destBorder, 28, System.Drawing.GraphicsUnit.Pixel, imgAttr);
             //Нижний
             rect = new System.Drawing.Rectangle(destBorder, destHeight - destBorder, destWidth - 53 - destBorder, destBorder);
-            imgGrp.DrawImage(imgSrc, rect, destBorder, srcHeight - destBorder, srcWidth - destBorder - destBorder, destBorder, System.Drawing.GraphicsUnit.Pixel, imgAttr);
+            imgGrp.DrawImage(imgSrc, rect, destBorder, srcHeight - destBorder, srcWidth - 53 - destBorder, destBorder, System.Drawing.GraphicsUnit.Pixel, imgAttr);
             //Центр
             rect = new System.Drawing.Rectangle(destBorder, 28, destWidth - 53 - destBorder, destHeight - 28 - destBorder);
             imgGrp.DrawImage(imgSrc, rect, destBorder, 28, srcWidth - 53 - destBorder, srcHeight - 28 - destBorder, System.Drawing.GraphicsUnit.Pixel, imgAttr);
@@ -297,8 +298,10 @@ namespace BrideFen
             System.Drawing.Font font = new System.Drawing.Font("Tahoma", 10, System.Drawing.FontStyle.Bold);
             imgGrp.DrawString(destWnd.Text, font, System.Drawing.Brushes.DarkBlue, new System.Drawing.PointF(7, 6));
             imgGrp.DrawString(destWnd.Text, font, System.Drawing.Brushes.White, new System.Drawing.PointF(6, 5));
-            destWnd.BackgroundImage = System.Drawing.Image.FromHbitmap(destBack.GetHbitmap());
+            destWnd.BackgroundImage = destBack;
             imgGrp.Dispose();
+            font.Dispose();
+            imgAttr.Dispose();
         }
 
         /// <summary>
