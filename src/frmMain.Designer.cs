@@ -993,6 +993,7 @@ namespace BrideFen
                     intOrder = Convert.ToInt32(this.table2.SelectedItems[0].Cells[0].Tag)
                 };
                 frmMessages.ShowDialog();
+                frmMessages.Dispose();
             }
         }
 
@@ -1007,6 +1008,7 @@ namespace BrideFen
                     intOrder = Convert.ToInt32(this.table1.SelectedItems[0].Cells[0].Tag)
                 };
                 frmMessages.ShowDialog();
+                frmMessages.Dispose();
             }
         }
 

@@ -122,6 +122,7 @@ namespace BrideFen
 								
 								DialogResult result;
 								result = frm1.ShowDialog();
+								frm1.Dispose();
 								
 								// Closing the payment form with anything but Yes stops before the
 								// picture code is asked for, so nothing reaches the server.
@@ -502,6 +503,7 @@ namespace BrideFen
 						default:
 						{
 								// Неизвестный статус, значит выходим из подпрограммы, и ничего не выполняем.
+								frm1.Dispose();
 								return;
 						}
 				}

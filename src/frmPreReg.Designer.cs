@@ -381,7 +381,9 @@ namespace BrideFen
             //Запрашиваем данные акка
             frmLogin f = new frmLogin();
             f.intMode = 1;
-            if (f.ShowDialog() == System.Windows.Forms.DialogResult.Yes)
+            System.Windows.Forms.DialogResult dLogin = f.ShowDialog();
+            f.Dispose();
+            if (dLogin == System.Windows.Forms.DialogResult.Yes)
             {
                 //Получаем сессионый ключ
                 frmCaptcha f1 = new frmCaptcha();
