@@ -1031,6 +1031,7 @@ namespace BrideFen
             var upd_data = General.mfSVR_GetUpdate(fileVersion, ref upd);
             if (upd_data != null)
             {
+                tmrStat.Stop();
                 var frmParent = new frmUpdate
                 {
                     sUpdLink = upd_data[1],

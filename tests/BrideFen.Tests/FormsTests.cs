@@ -34,7 +34,7 @@ namespace BrideFen.Tests
         }
 
         /// <summary>Runs the action and closes each modal dialog it opens; returns their messages.</summary>
-        static List<string> ClosingDialogs(Action action)
+        static List<string> ClosingDialogs(Action action, Action<Form> seen = null)
         {
             var texts = new List<string>();
             var timer = new Timer { Interval = 100 };
@@ -44,6 +44,7 @@ namespace BrideFen.Tests
                 {
                     texts.AddRange(f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                                     .Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(f)));
+                    seen?.Invoke(f);
                     f.Close();
                 }
             };
@@ -181,6 +182,20 @@ namespace BrideFen.Tests
                 StandIn.Call(form, "btnLogin_Click", null, EventArgs.Empty);
                 Assert.Equal(DialogResult.Yes, form.DialogResult);
                 Assert.Equal(new[] { login, "pw" }, new[] { General.usr_LOGIN, General.usr_PASS });
+            }
+        }
+
+        [Fact]
+        public void UpdateOfferedByTheStatusTimerStopsIt()
+        {
+            using (new StandIn("2.0.0.0"))
+            using (var main = new frmMain())
+            {
+                var tmrStat = StandIn.Field<Timer>(main, "tmrStat");
+                tmrStat.Start();
+                var ticking = new List<bool>();
+                ClosingDialogs(() => StandIn.Call(main, "tmrStat_Tick", null, EventArgs.Empty), f => ticking.Add(tmrStat.Enabled));
+                Assert.Equal(new[] { false }, ticking);
             }
         }
 
