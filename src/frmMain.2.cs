@@ -437,8 +437,8 @@ namespace BrideFen
         /// </summary>
         private void btnSell_Opt2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // This handler is reached only through a link shown for a selected row.
-            if (table1.SelectedItems.Length == 0) return;
+            // The link can still show after a reload has emptied the table and left no selection.
+            if (table1.SelectedItems == null || table1.SelectedItems.Length == 0) return;
 
             XPTable.Models.Row r = table1.SelectedItems[0];
             int ret = 0;

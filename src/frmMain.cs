@@ -13,7 +13,7 @@ namespace BrideFen
 		private void btnBuy_Opt2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 				// With nothing selected, SelectedItems[0] would throw, so return first.
-				if (this.table2.SelectedItems.Length == 0)
+				if (this.table2.SelectedItems == null || this.table2.SelectedItems.Length == 0)
 				{
 						return;
 				}
@@ -206,7 +206,7 @@ namespace BrideFen
 		/// </summary>
 		private void btnBuy_Opt1_Click(object sender, EventArgs e)
 		{
-				if (this.table2.SelectedItems.Length == 0)
+				if (this.table2.SelectedItems == null || this.table2.SelectedItems.Length == 0)
 				{
 						return;
 				}
