@@ -134,7 +134,7 @@ namespace BrideFen
             grfDestWnd.DrawImage(imgSrc, destRect, 0, 0, pB, 28, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(0, wH - pB, pB, pB);
-            grfDestWnd.DrawImage(imgSrc, destRect, 0, iW - pB, pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
+            grfDestWnd.DrawImage(imgSrc, destRect, 0, iH - pB, pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(wW - 53, 0, 53, 28);
             grfDestWnd.DrawImage(imgSrc, destRect, iW - 53, 0, 53, 28, System.Drawing.GraphicsUnit.Pixel, imgAtr);
@@ -149,10 +149,10 @@ namespace BrideFen
             grfDestWnd.DrawImage(imgSrc, destRect, iW - 53, 28, 53, iH - 28 - pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(pB, 0, wW - 53 - pB, 28);
-            grfDestWnd.DrawImage(imgSrc, destRect, pB, 0, iW - 54 - pB, 28, System.Drawing.GraphicsUnit.Pixel, imgAtr);
+            grfDestWnd.DrawImage(imgSrc, destRect, pB, 0, iW - 53 - pB, 28, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(pB, wH - pB, wW - 53 - pB, pB);
-            grfDestWnd.DrawImage(imgSrc, destRect, pB, iH - pB, iW - pB - pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
+            grfDestWnd.DrawImage(imgSrc, destRect, pB, iH - pB, iW - 53 - pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(pB, 28, wW - 53 - pB, wH - 28 - pB);
             grfDestWnd.DrawImage(imgSrc, destRect, pB, 28, iW - 53 - pB, iH - 28 - pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
@@ -164,8 +164,10 @@ namespace BrideFen
             grfDestWnd.DrawString(destWnd.Text, fnt, Brushes.White, 6, 5);
 
 
-            destWnd.BackgroundImage = Image.FromHbitmap(bmpDetWnd.GetHbitmap());
+            destWnd.BackgroundImage = bmpDetWnd;
             grfDestWnd.Dispose();
+            fnt.Dispose();
+            imgAtr.Dispose();
         }
 
         /// <summary>
@@ -193,7 +195,7 @@ namespace BrideFen
             grfDestBtn.DrawImage(imgSrc, destRect, 0, 0, pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(0, wH - pB, pB, pB);
-            grfDestBtn.DrawImage(imgSrc, destRect, 0, iW - pB, pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
+            grfDestBtn.DrawImage(imgSrc, destRect, 0, iH - pB, pB, pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
             destRect = new Rectangle(0, pB, pB, wH - pB - pB);
             grfDestBtn.DrawImage(imgSrc, destRect, 0, pB, pB, iH - pB - pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
@@ -216,8 +218,9 @@ namespace BrideFen
             destRect = new Rectangle(pB, pB, wW - pB - pB, wH - pB - pB);
             grfDestBtn.DrawImage(imgSrc, destRect, pB, pB, iW - pB - pB, iH - pB - pB, System.Drawing.GraphicsUnit.Pixel, imgAtr);
 
-            destPanel.BackgroundImage = Image.FromHbitmap(bmpDetBtn.GetHbitmap());
+            destPanel.BackgroundImage = bmpDetBtn;
             grfDestBtn.Dispose();
+            imgAtr.Dispose();
         }
         
         private void btnClose_Click(object sender, EventArgs e)
