@@ -269,9 +269,9 @@ namespace BrideFen
             }
             else
             {
-                webResponse.Close();
-                strResponse.Close();
-                strLocal.Close();
+                if (webResponse != null) webResponse.Close();
+                if (strResponse != null) strResponse.Close();
+                if (strLocal != null) strLocal.Close();
                 thrDownload.Abort();
 
                 prgDownload.Value = 0;
@@ -286,14 +286,15 @@ namespace BrideFen
         private void UpdateProgress(long BytesRead, long TotalBytes)
         {
             // Multiply before dividing so the integer result keeps its precision. For example,
-            // 1024 of 4096 bytes gives 102400 / 4096 = 25.
-            PercentProgress = Convert.ToInt32((BytesRead * 100) / TotalBytes);
+            // 1024 of 4096 bytes gives 102400 / 4096 = 25. With no length from the server it stays 0.
+            PercentProgress = (TotalBytes > 0) ? Convert.ToInt32((BytesRead * 100) / TotalBytes) : 0;
             prgDownload.Value = PercentProgress;
 
             lblProgress.Text = "Загружено " + BytesRead + " из " + TotalBytes + " (" + PercentProgress + "%)";
 
-            // Completion is detected here, when the percentage reaches 100, rather than when the
-            // read loop ends. This runs on the UI thread because it is reached through Invoke.
+            // Completion is detected here, when the percentage reaches 100; with no length it is
+            // reported once the read loop ends. This runs on the UI thread because it is reached
+            // through Invoke.
             if (PercentProgress == 100)
             {
                 MessageBox.Show("Загрузка успешно завершена!", "Обновление загружено!", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -314,6 +315,7 @@ namespace BrideFen
                     webResponse = (HttpWebResponse)webRequest.GetResponse();
 
                     Int64 fileSize = webResponse.ContentLength;
+                    webResponse.Close();
 
                     strResponse = Client.OpenRead(sUpdLink);
                     strLocal = new FileStream(sFilePath, FileMode.Create, FileAccess.Write, FileShare.None);
@@ -331,12 +333,21 @@ namespace BrideFen
                         // bytes written so far, not the chunk size.
                         this.Invoke(ucb, new object[] { strLocal.Length, fileSize });
                     }
+                    if (fileSize < 0)
+                        this.Invoke(new UpdateProgessCallback(this.UpdateProgress), new object[] { strLocal.Length, strLocal.Length });
 
+                }
+                catch (Exception)
+                {
+                    // A failed request or read ends the download as the stop button does. After a
+                    // stop, or once the window is closed, there is nothing left to end.
+                    if (this.IsHandleCreated)
+                        this.BeginInvoke(new MethodInvoker(delegate { if (btnDownload.Tag.ToString() == "stop") btnDownload_Click(this, EventArgs.Empty); }));
                 }
                 finally
                 {
-                    strResponse.Close();
-                    strLocal.Close();
+                    if (strResponse != null) strResponse.Close();
+                    if (strLocal != null) strLocal.Close();
                 }
             }
             

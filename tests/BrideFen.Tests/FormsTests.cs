@@ -200,6 +200,29 @@ namespace BrideFen.Tests
         }
 
         [Fact]
+        public void UpdateDownloadThatFailsEndsAsAStop()
+        {
+            using (var form = new frmUpdate { sUpdLink = "http://license-hub.example/support/files/none.zip" })
+            {
+                var done = new System.Threading.Thread(() => { });
+                done.Start();
+                done.Join();
+                typeof(frmUpdate).GetField("thrDownload", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, done);
+                var button = StandIn.Field<Panel>(form, "btnDownload");
+                button.Tag = "stop";
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+
+                StandIn.Call(form, "Download");
+                Application.DoEvents();
+                Assert.Equal("down", button.Tag);
+                Assert.Equal("Загрузка Остановлена...", StandIn.Field<GroupBox>(form, "lblProgress").Text);
+
+                StandIn.Call(form, "UpdateProgress", 2048L, -1L);
+                Assert.Equal(0, StandIn.Field<ProgressBar>(form, "prgDownload").Value);
+            }
+        }
+
+        [Fact]
         public void MoneySendShowsTheSellersPurse()
         {
             StandIn.NewUser();
