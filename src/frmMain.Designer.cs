@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using XPTable.Events;
@@ -37,7 +36,7 @@ namespace BrideFen
             this.lbStat_Sold = new System.Windows.Forms.Label();
             this.lbHome_Orders = new System.Windows.Forms.Label();
             this.lbStat_Orders = new System.Windows.Forms.Label();
-            this.pictureBox3 = new System.Windows.Forms.PictureBox();
+            this.picPortal = new System.Windows.Forms.PictureBox();
             this.grbBuy_Lic = new System.Windows.Forms.GroupBox();
             this.btnBuy_License = new System.Windows.Forms.LinkLabel();
             this.picBuy_One = new System.Windows.Forms.PictureBox();
@@ -88,7 +87,7 @@ namespace BrideFen
             this.tmrStat = new System.Windows.Forms.Timer(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.btnMin)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnClose)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picPortal)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_One)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_Two)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_Three)).BeginInit();
@@ -227,7 +226,7 @@ namespace BrideFen
             this.grbHomeBox.Controls.Add(this.lbStat_Sold);
             this.grbHomeBox.Controls.Add(this.lbHome_Orders);
             this.grbHomeBox.Controls.Add(this.lbStat_Orders);
-            this.grbHomeBox.Controls.Add(this.pictureBox3);
+            this.grbHomeBox.Controls.Add(this.picPortal);
             this.grbHomeBox.Name = "grbHomeBox";
             // 
             // lbHome_Stock
@@ -306,15 +305,15 @@ namespace BrideFen
             this.lbStat_Orders.Text = "";
             this.lbStat_Orders.Name = "lbStat_Orders";
             // 
-            // pictureBox3
+            // picPortal
             // 
-            this.pictureBox3.Image = global::BrideFen.Properties.Resources.back;
-            this.pictureBox3.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.pictureBox3.Location = new System.Drawing.Point(624, 356);
-            this.pictureBox3.Size = new System.Drawing.Size(120, 80);
-            this.pictureBox3.TabStop = false;
-            this.pictureBox3.Name = "pictureBox3";
-            this.pictureBox3.Click += new System.EventHandler(this.pictureBox3_Click);
+            this.picPortal.Image = global::BrideFen.Properties.Resources.back;
+            this.picPortal.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.picPortal.Location = new System.Drawing.Point(624, 356);
+            this.picPortal.Size = new System.Drawing.Size(120, 80);
+            this.picPortal.TabStop = false;
+            this.picPortal.Name = "picPortal";
+            this.picPortal.Click += new System.EventHandler(this.picPortal_Click);
             // 
             // grbBuy_Lic
             // 
@@ -818,7 +817,7 @@ namespace BrideFen
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.frmMain_MouseMove);
             ((System.ComponentModel.ISupportInitialize)(this.btnMin)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnClose)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picPortal)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_One)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_Two)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBuy_Three)).EndInit();
@@ -858,7 +857,7 @@ namespace BrideFen
         private System.Windows.Forms.Label lbStat_Sold;
         private System.Windows.Forms.Label lbHome_Orders;
         private System.Windows.Forms.Label lbStat_Orders;
-        private System.Windows.Forms.PictureBox pictureBox3;
+        private System.Windows.Forms.PictureBox picPortal;
         private System.Windows.Forms.GroupBox grbBuy_Lic;
         private System.Windows.Forms.LinkLabel btnBuy_License;
         private System.Windows.Forms.PictureBox picBuy_One;
@@ -984,31 +983,29 @@ namespace BrideFen
 
         private void table2_CellDoubleClick(object sender, CellMouseEventArgs e)
         {
-            var objectValue = RuntimeHelpers.GetObjectValue(sender);
-            var cell = (Cell)objectValue;
+            var cell = (Cell)sender;
             if (cell.Index == 4)
             {
-                var frmMessages = new frmMessages
+                var frm = new frmMessages
                 {
                     intOrder = Convert.ToInt32(this.table2.SelectedItems[0].Cells[0].Tag)
                 };
-                frmMessages.ShowDialog();
-                frmMessages.Dispose();
+                frm.ShowDialog();
+                frm.Dispose();
             }
         }
 
         private void table1_CellDoubleClick(object sender, CellMouseEventArgs e)
         {
-            var objectValue = RuntimeHelpers.GetObjectValue(sender);
-            var cell = (Cell)objectValue;
+            var cell = (Cell)sender;
             if (cell.Index == 4)
             {
-                var frmMessages = new frmMessages
+                var frm = new frmMessages
                 {
                     intOrder = Convert.ToInt32(this.table1.SelectedItems[0].Cells[0].Tag)
                 };
-                frmMessages.ShowDialog();
-                frmMessages.Dispose();
+                frm.ShowDialog();
+                frm.Dispose();
             }
         }
 
@@ -1026,35 +1023,34 @@ namespace BrideFen
         {
             var thread = new Thread(updateInfoBlocks);
             thread.Start();
-            var upd = 0;
-            var fileVersion = Application.ProductVersion;
-            var upd_data = General.mfSVR_GetUpdate(fileVersion, ref upd);
-            if (upd_data != null)
+            var iRes = 0;
+            var sVer = Application.ProductVersion;
+            var sUpdate = General.mfSVR_GetUpdate(sVer, ref iRes);
+            if (sUpdate != null)
             {
                 tmrStat.Stop();
-                var frmParent = new frmUpdate
+                var fup = new frmUpdate
                 {
-                    sUpdLink = upd_data[1],
-                    sNewVer = upd_data[0]
+                    sUpdLink = sUpdate[1],
+                    sNewVer = sUpdate[0]
                 };
-                frmParent.ShowDialog();
+                fup.ShowDialog();
                 Close();
             }
         }
 
         private void btnMenu_Structure_Click(object sender, EventArgs e)
         {
-            string[] array;
+            string[] sVet;
             int err_code = 0;
-            var text = General.mfSVR_GetTree(ref err_code);
-            if (text == null)
+            var sTree = General.mfSVR_GetTree(ref err_code);
+            if (sTree == null)
             {
-                int num = err_code;
-                if (num == 0)
+                if (err_code == 0)
                 {
                     MessageBox.Show("Неизвестная ошибка! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                else if (num == 1)
+                else if (err_code == 1)
                 {
                     MessageBox.Show("Ошибка в запросе! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -1066,30 +1062,30 @@ namespace BrideFen
             else
             {
                 this.treeNetwork.Nodes.Clear();
-                array = text[0].Split('|');
-                this.treeNetwork.Nodes.Add("spon_" + array[1], array[2], 1, 1);
-                array = text[1].Split('|');
-                this.treeNetwork.Nodes["spon_" + array[0]].Nodes.Add(array[1], array[2], 2, 2);
-                var text3 = "";
-                for (var i = 2; i < text.Length; i++)
+                sVet = sTree[0].Split('|');
+                this.treeNetwork.Nodes.Add("spon_" + sVet[1], sVet[2], 1, 1);
+                sVet = sTree[1].Split('|');
+                this.treeNetwork.Nodes["spon_" + sVet[0]].Nodes.Add(sVet[1], sVet[2], 2, 2);
+                var sLicenses = "";
+                for (var i = 2; i < sTree.Length; i++)
                 {
-                    array = text[i].Split('|');
-                    text3 = "(";
-                    if (array[3] != "-1")
+                    sVet = sTree[i].Split('|');
+                    sLicenses = "(";
+                    if (sVet[3] != "-1")
                     {
-                        text3 = text3 + "II - " + array[3] + "; ";
+                        sLicenses = sLicenses + "II - " + sVet[3] + "; ";
                     }
-                    if (array[4] != "-1")
+                    if (sVet[4] != "-1")
                     {
-                        text3 = text3 + "III - " + array[4] + "; ";
+                        sLicenses = sLicenses + "III - " + sVet[4] + "; ";
                     }
-                    if (array[5] != "-1")
+                    if (sVet[5] != "-1")
                     {
-                        text3 = text3 + "IV - " + array[5];
+                        sLicenses = sLicenses + "IV - " + sVet[5];
                     }
-                    text3 += ")";
-                    var treeNode = this.treeNetwork.Nodes.Find(array[0], true)[0];
-                    treeNode.Nodes.Add(array[1], array[2] + text3, 0, 0);
+                    sLicenses += ")";
+                    var treeNode = this.treeNetwork.Nodes.Find(sVet[0], true)[0];
+                    treeNode.Nodes.Add(sVet[1], sVet[2] + sLicenses, 0, 0);
                 }
                 this.treeNetwork.ExpandAll();
                 this.grbBuy_Lic.Visible = false;
@@ -1103,17 +1099,16 @@ namespace BrideFen
 
         private void btnNet_Refresh_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string[] array;
+            string[] sVet;
             int err_code = 0;
-            var text = General.mfSVR_GetTree(ref err_code);
-            if (text == null)
+            var sTree = General.mfSVR_GetTree(ref err_code);
+            if (sTree == null)
             {
-                int num = err_code;
-                if (num == 0)
+                if (err_code == 0)
                 {
                     MessageBox.Show("Неизвестная ошибка! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                else if (num == 1)
+                else if (err_code == 1)
                 {
                     MessageBox.Show("Ошибка в запросе! Попробуйте позже.", "BrideFen", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -1125,32 +1120,32 @@ namespace BrideFen
             else
             {
                 this.treeNetwork.Nodes.Clear();
-                array = text[0].Split('|');
-                this.treeNetwork.Nodes.Add("spon_" + array[1], array[2], 1, 1);
+                sVet = sTree[0].Split('|');
+                this.treeNetwork.Nodes.Add("spon_" + sVet[1], sVet[2], 1, 1);
 
-                array = text[1].Split('|');
-                this.treeNetwork.Nodes["spon_" + array[0]].Nodes.Add(array[1], array[2], 2, 2);
+                sVet = sTree[1].Split('|');
+                this.treeNetwork.Nodes["spon_" + sVet[0]].Nodes.Add(sVet[1], sVet[2], 2, 2);
 
-                var text3 = "";
-                for (var i = 2; i < text.Length; i++)
+                var sLicenses = "";
+                for (var i = 2; i < sTree.Length; i++)
                 {
-                    array = text[i].Split('|');
-                    text3 = "(";
-                    if (array[3] != "-1")
+                    sVet = sTree[i].Split('|');
+                    sLicenses = "(";
+                    if (sVet[3] != "-1")
                     {
-                        text3 = text3 + "II - " + array[3] + "; ";
+                        sLicenses = sLicenses + "II - " + sVet[3] + "; ";
                     }
-                    if (array[4] != "-1")
+                    if (sVet[4] != "-1")
                     {
-                        text3 = text3 + "III - " + array[4] + "; ";
+                        sLicenses = sLicenses + "III - " + sVet[4] + "; ";
                     }
-                    if (array[5] != "-1")
+                    if (sVet[5] != "-1")
                     {
-                        text3 = text3 + "IV - " + array[5];
+                        sLicenses = sLicenses + "IV - " + sVet[5];
                     }
-                    text3 += ")";
-                    var treeNode = this.treeNetwork.Nodes.Find(array[0], true)[0];
-                    treeNode.Nodes.Add(array[1], array[2] + text3, 0, 0);
+                    sLicenses += ")";
+                    var treeNode = this.treeNetwork.Nodes.Find(sVet[0], true)[0];
+                    treeNode.Nodes.Add(sVet[1], sVet[2] + sLicenses, 0, 0);
                 }
                 this.treeNetwork.ExpandAll();
             }
@@ -1161,14 +1156,14 @@ namespace BrideFen
             General.HtmlHelp(this.Handle, Application.StartupPath + "\\BrideFen.chm::/welcome.html", 0, 0);
         }
 
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picPortal_Click(object sender, EventArgs e)
         {
-            var process = new System.Diagnostics.ProcessStartInfo("IExplore.exe")
+            var startInfo = new System.Diagnostics.ProcessStartInfo("IExplore.exe")
             {
                 WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized
             };
-            process.Arguments = "www.vendor-portal.example";
-            System.Diagnostics.Process.Start(process);
+            startInfo.Arguments = "www.vendor-portal.example";
+            System.Diagnostics.Process.Start(startInfo);
         }
 
         [DebuggerNonUserCode]
