@@ -24,13 +24,13 @@ namespace BrideFen
         public string sUpdLink = "";
         public string sNewVer = "";
         private string sFilePath = "";
-        private delegate void UpdateProgessCallback(long BytesRead, long TotalBytes);
+        private delegate void UpdateProgressCallback(long BytesRead, long TotalBytes);
         private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.GroupBox lblProgress;
+        private System.Windows.Forms.GroupBox grbProgress;
         private System.Windows.Forms.Panel btnDownload;
         private System.Windows.Forms.Label lbbtnDownload;
         private System.Windows.Forms.PictureBox btnClose;
-        private System.Windows.Forms.Label label12;
+        private System.Windows.Forms.Label lbDesc;
         private ProgressBar prgDownload;
         
         private void frmUpdate_MouseDown(object sender, MouseEventArgs e)
@@ -53,10 +53,9 @@ namespace BrideFen
         // Abstract out the move
         void MoveInternal(int x, int y)
         {
-            Point location = this.Location;
             // For example, a click at (10,5) followed by a move to (15,7) shifts the form by
             // (5,2).
-            int x_val = location.X + (x - clickPoint.X);
+            int x_val = this.Location.X + (x - clickPoint.X);
             int y_val = this.Location.Y + (y - clickPoint.Y);
 
             // The zero width and height are ignored because only Location is specified.
@@ -252,7 +251,7 @@ namespace BrideFen
                     if (File.Exists(sFilePath))
                         File.Delete(sFilePath);
 
-                    lblProgress.Text = "Закачка Начата...";
+                    grbProgress.Text = "Закачка Начата...";
                     thrDownload = new System.Threading.Thread(new System.Threading.ThreadStart(Download));
 
                     lbbtnDownload.Text = "Остановить";
@@ -276,7 +275,7 @@ namespace BrideFen
 
                 prgDownload.Value = 0;
 
-                lblProgress.Text = "Загрузка Остановлена...";
+                grbProgress.Text = "Загрузка Остановлена...";
                 lbbtnDownload.Text = "Загрузить";
                 lbbtnDownload.Left = btnDownload.Width / 2 - lbbtnDownload.Width / 2;
                 btnDownload.Tag = "down";
@@ -290,7 +289,7 @@ namespace BrideFen
             PercentProgress = (TotalBytes > 0) ? Convert.ToInt32((BytesRead * 100) / TotalBytes) : 0;
             prgDownload.Value = PercentProgress;
 
-            lblProgress.Text = "Загружено " + BytesRead + " из " + TotalBytes + " (" + PercentProgress + "%)";
+            grbProgress.Text = "Загружено " + BytesRead + " из " + TotalBytes + " (" + PercentProgress + "%)";
 
             // Completion is detected here, when the percentage reaches 100; with no length it is
             // reported once the read loop ends. This runs on the UI thread because it is reached
@@ -327,14 +326,14 @@ namespace BrideFen
                     while ((bytesSize = strResponse.Read(downBuffer, 0, downBuffer.Length)) > 0)
                     {
                         strLocal.Write(downBuffer, 0, bytesSize);
-                        UpdateProgessCallback ucb = new UpdateProgessCallback(this.UpdateProgress);
+                        UpdateProgressCallback ucb = new UpdateProgressCallback(this.UpdateProgress);
                         // Invoke blocks until the UI thread has applied the update, so the
                         // progress bar is updated once per chunk. strLocal.Length is the total
                         // bytes written so far, not the chunk size.
                         this.Invoke(ucb, new object[] { strLocal.Length, fileSize });
                     }
                     if (fileSize < 0)
-                        this.Invoke(new UpdateProgessCallback(this.UpdateProgress), new object[] { strLocal.Length, strLocal.Length });
+                        this.Invoke(new UpdateProgressCallback(this.UpdateProgress), new object[] { strLocal.Length, strLocal.Length });
 
                 }
                 catch (Exception)
@@ -365,29 +364,29 @@ namespace BrideFen
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmUpdate));
-            this.lblProgress = new System.Windows.Forms.GroupBox();
+            this.grbProgress = new System.Windows.Forms.GroupBox();
             this.prgDownload = new ProgressBar();
             this.btnDownload = new System.Windows.Forms.Panel();
             this.lbbtnDownload = new System.Windows.Forms.Label();
             this.btnClose = new System.Windows.Forms.PictureBox();
-            this.label12 = new System.Windows.Forms.Label();
-            this.lblProgress.SuspendLayout();
+            this.lbDesc = new System.Windows.Forms.Label();
+            this.grbProgress.SuspendLayout();
             this.btnDownload.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.btnClose)).BeginInit();
             this.SuspendLayout();
             // 
-            // lblProgress
+            // grbProgress
             // 
-            this.lblProgress.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(184)))), ((int)(((byte)(187)))), ((int)(((byte)(216)))));
-            this.lblProgress.Controls.Add(this.prgDownload);
-            this.lblProgress.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
-            this.lblProgress.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
-            this.lblProgress.Location = new System.Drawing.Point(12, 116);
-            this.lblProgress.Name = "lblProgress";
-            this.lblProgress.Size = new System.Drawing.Size(375, 52);
-            this.lblProgress.TabIndex = 36;
-            this.lblProgress.TabStop = false;
-            this.lblProgress.Text = "Процесс обновления (0%)";
+            this.grbProgress.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(184)))), ((int)(((byte)(187)))), ((int)(((byte)(216)))));
+            this.grbProgress.Controls.Add(this.prgDownload);
+            this.grbProgress.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+            this.grbProgress.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
+            this.grbProgress.Location = new System.Drawing.Point(12, 116);
+            this.grbProgress.Name = "grbProgress";
+            this.grbProgress.Size = new System.Drawing.Size(375, 52);
+            this.grbProgress.TabIndex = 36;
+            this.grbProgress.TabStop = false;
+            this.grbProgress.Text = "Процесс обновления (0%)";
             // 
             // prgDownload
             // 
@@ -437,15 +436,15 @@ namespace BrideFen
             this.btnClose.MouseMove += new System.Windows.Forms.MouseEventHandler(this.btnClose_MouseMove);
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
-            // label12
+            // lbDesc
             // 
-            this.label12.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
-            this.label12.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
-            this.label12.Location = new System.Drawing.Point(12, 42);
-            this.label12.Name = "label12";
-            this.label12.Size = new System.Drawing.Size(375, 43);
-            this.label12.TabIndex = 37;
-            this.label12.Text = "Выпущена новая версия программы! Для дальнейшей работы необходимо скачать и устан" +
+            this.lbDesc.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+            this.lbDesc.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(94)))), ((int)(((byte)(168)))));
+            this.lbDesc.Location = new System.Drawing.Point(12, 42);
+            this.lbDesc.Name = "lbDesc";
+            this.lbDesc.Size = new System.Drawing.Size(375, 43);
+            this.lbDesc.TabIndex = 37;
+            this.lbDesc.Text = "Выпущена новая версия программы! Для дальнейшей работы необходимо скачать и устан" +
                 "овить обновление. \r\nИнструкция по установке обновления находится в архиве.";
             // 
             // frmUpdate
@@ -454,10 +453,10 @@ namespace BrideFen
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(184)))), ((int)(((byte)(187)))), ((int)(((byte)(216)))));
             this.ClientSize = new System.Drawing.Size(399, 181);
-            this.Controls.Add(this.lblProgress);
+            this.Controls.Add(this.grbProgress);
             this.Controls.Add(this.btnDownload);
             this.Controls.Add(this.btnClose);
-            this.Controls.Add(this.label12);
+            this.Controls.Add(this.lbDesc);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmUpdate";
@@ -467,7 +466,7 @@ namespace BrideFen
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.frmUpdate_MouseDown);
             this.Resize += new System.EventHandler(this.frmUpdate_Resize);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.frmUpdate_MouseMove);
-            this.lblProgress.ResumeLayout(false);
+            this.grbProgress.ResumeLayout(false);
             this.btnDownload.ResumeLayout(false);
             this.btnDownload.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.btnClose)).EndInit();

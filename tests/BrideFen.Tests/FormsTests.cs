@@ -215,7 +215,7 @@ namespace BrideFen.Tests
                 StandIn.Call(form, "Download");
                 Application.DoEvents();
                 Assert.Equal("down", button.Tag);
-                Assert.Equal("Загрузка Остановлена...", StandIn.Field<GroupBox>(form, "lblProgress").Text);
+                Assert.Equal("Загрузка Остановлена...", StandIn.Field<GroupBox>(form, "grbProgress").Text);
 
                 StandIn.Call(form, "UpdateProgress", 2048L, -1L);
                 Assert.Equal(0, StandIn.Field<ProgressBar>(form, "prgDownload").Value);
