@@ -225,8 +225,7 @@ namespace BrideFen
         private void MoveInternal(int x, int y)
         {
             int x1, y1;
-            Point p = this.Location;
-            x1 = p.X + (x - clickPoint.X);
+            x1 = this.Location.X + (x - clickPoint.X);
             y1 = this.Location.Y + (y - clickPoint.Y);
             this.SetBounds(x1, y1, 0, 0, BoundsSpecified.Location);
         }
@@ -500,7 +499,7 @@ namespace BrideFen
         private void picCaptcha_Click(object sender, System.EventArgs e)
         {
             General.SID = System.Guid.NewGuid().ToString().Replace("-", "");
-            picCaptcha.Load("http://payservice.example/support/capcha.php?op=capcha&sid=" + General.SID);
+            picCaptcha.Load("http://payservice.example" + General.CAPCHA_SCRIPT + "?op=capcha&sid=" + General.SID);
         }
 
         private void btnConfirm_Click( object sender, System.EventArgs e )

@@ -110,15 +110,13 @@ namespace BrideFen
 
     private void MoveInternal(int x, int y)
     {
-      int dx, dy;
-      System.Drawing.Point p;
-      p = this.Location;
+      int x1, y1;
       // e.X and e.Y are relative to the form, so moving by their change since the press keeps the
       // grabbed point under the cursor.
-      dx = p.X + (x - clickPoint.X);
-      dy = this.Location.Y + (y - clickPoint.Y);
+      x1 = this.Location.X + (x - clickPoint.X);
+      y1 = this.Location.Y + (y - clickPoint.Y);
       // With BoundsSpecified.Location, the zero width and height are ignored.
-      SetBounds(dx, dy, 0, 0, BoundsSpecified.Location);
+      SetBounds(x1, y1, 0, 0, BoundsSpecified.Location);
     }
 
     public frmMessages()
@@ -263,10 +261,10 @@ namespace BrideFen
 
       System.Drawing.Font fVBold = new Font("Tahoma", 8.0f, FontStyle.Bold);
       System.Drawing.Font fVReg = new Font("Tahoma", 8.0f, FontStyle.Regular);
-      string wrk1 = "", wrk2 = "";
-      int count = 0;
+      string sText = "", sHeader = "";
+      int iRes = 0;
 
-      string[] st = General.mfSVR_GetMessages(intOrder,ref count);
+      string[] st = General.mfSVR_GetMessages(intOrder,ref iRes);
 
       // A refused request or an empty first element leaves no messages to show.
       if (st != null && st[0] != "")
@@ -278,14 +276,14 @@ namespace BrideFen
           // client. A record with fewer than four fields throws here.
           string[] strSt = strS.Split('|');
           
-          wrk2 = "<" + strSt[0] + ">";
+          sHeader = "<" + strSt[0] + ">";
           if (strSt[3] == "1")
           {
-            wrk2 += " Спонсор: ";
+            sHeader += " Спонсор: ";
           }
           else
           {
-            wrk2 += " Клиент: ";
+            sHeader += " Клиент: ";
           }
 
           // The caret goes to the end before the font is set, so the inserted text is appended in
@@ -293,13 +291,13 @@ namespace BrideFen
           rtbMess.SelectionStart = rtbMess.Text.Length;
           rtbMess.SelectionLength = 0;
           rtbMess.SelectionFont = fVBold;
-          rtbMess.SelectedText = wrk2;
+          rtbMess.SelectedText = sHeader;
 
-          wrk1 = strSt[1] + "\n";
+          sText = strSt[1] + "\n";
           rtbMess.SelectionStart = rtbMess.Text.Length;
           rtbMess.SelectionLength = 0;
           rtbMess.SelectionFont = fVReg;
-          rtbMess.SelectedText = wrk1;
+          rtbMess.SelectedText = sText;
         }
       }
     }

@@ -39,8 +39,7 @@ namespace BrideFen
         private void MoveInternal(int x, int y)
         {
             int locX, locY;
-            System.Drawing.Point loc = this.Location;
-            locX = loc.X + (x - this.clickPoint.X);
+            locX = this.Location.X + (x - this.clickPoint.X);
             locY = this.Location.Y + (y - this.clickPoint.Y);
             this.SetBounds(locX, locY, 0, 0, System.Windows.Forms.BoundsSpecified.Location);
         }
