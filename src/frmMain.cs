@@ -23,9 +23,6 @@ namespace BrideFen
 				
 				int iErrCode = 0;
 				
-				string sKey = "";
-				string sMess = "";
-				
 				// Column 3's Tag holds the order status as text. It must be set, or ToString
 				// throws on null. Column 0's Tag holds the order id that the server calls use.
 				switch (row.Cells[3].Tag.ToString())
